@@ -639,7 +639,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
                 // This is the JSON name, so that sort keys from a client match the names the
                 // client sees in serialized output.
                 dynamic jsonPropAttr = attributes.FirstOrDefault(x => x.GetType().Name == nameof(JsonPropertyNameAttribute));
-                var jsonProp = jsonPropAttr != null ? jsonPropAttr.PropertyName : property.Name;
+                var jsonProp = jsonPropAttr != null ? jsonPropAttr.Name : property.Name;
                 // Add throws when two properties end up with the same key, ignoring case. For
                 // example, this happens when a JsonPropertyName equals another property's name.
                 columns.Add(jsonProp, columnName);
@@ -816,7 +816,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
         try
         {
             // An empty condition and null parameters mean no filter; only size and order apply.
-            return DB.GetListAsync<T, TResult>(size, orderBy, "", null, cancellationToken);
+            return DB.GetListAsync<T, TResult>(size, orderBy, "", (object)null, cancellationToken);
         }
         catch (Exception ex)
         {
@@ -939,7 +939,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
         try
         {
             // An empty condition with null parameters fetches every row.
-            return DB.GetListAsync<T, TResult>("", null, cancellationToken);
+            return DB.GetListAsync<T, TResult>("", (object)null, cancellationToken);
         }
         catch (Exception ex)
         {
@@ -1090,6 +1090,11 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
     public virtual Task<bool> UpdateAsync(object updateParameters, object whereConditions, CancellationToken cancellationToken = default)
     {
         return DB.UpdateAsync<T>(updateParameters, whereConditions, cancellationToken);
+    }
+
+    public virtual Task<bool> UpdateAsync(object updateParameters, Expression<Func<T, bool>> predicate, CancellationToken cancellationToken = default)
+    {
+        return DB.UpdateAsync<T>(updateParameters, predicate, cancellationToken);
     }
 
     public virtual Task<bool> DeleteAsync(TKey id, CancellationToken cancellationToken = default)

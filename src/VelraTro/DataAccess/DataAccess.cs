@@ -1163,3 +1163,11 @@ public interface IBaseRepository<TKey, T> : IBaseRepository
     #endregion
 
 }
+
+/// <summary>
+/// Base Repository, keyed by Guid
+/// </summary>
+/// <typeparam name="T">Entity</typeparam>
+public interface IBaseRepository<T> : IBaseRepository<Guid, T>
+{
+}

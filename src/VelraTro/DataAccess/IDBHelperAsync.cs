@@ -177,6 +177,14 @@ public partial interface IDBHelper : IAsyncDisposable
     Task<bool> UpdateAsync<T>(object updateParameters, object whereConditions, CancellationToken cancellationToken = default);
 
     /// <summary>
+    /// Updates records in the database based on update parameters and a predicate expression.
+    /// </summary>
+    /// <typeparam name="T">The entity type.</typeparam>
+    /// <param name="updateParameters">The update fields and values (can be anonymous object or IDictionary).</param>
+    /// <param name="predicate">The predicate expression for filtering.</param>
+    Task<bool> UpdateAsync<T>(object updateParameters, Expression<Func<T, bool>> predicate, CancellationToken cancellationToken = default);
+
+    /// <summary>
     /// Marks a record as deleted (logical delete) by its primary key.
     /// </summary>
     /// <typeparam name="T">The entity type.</typeparam>
