@@ -10,8 +10,12 @@ public class RepositoryTests
 {
     private readonly Db _db = new();
     private readonly Guid _id = Guid.NewGuid();
+    private readonly ItemRepository Items;
 
-    private ItemRepository Items => _db.Get<ItemRepository>();
+    public RepositoryTests()
+    {
+        Items = _db.Get<ItemRepository>();
+    }
 
     [Fact]
     public void Repository_PicksItsDatabaseByAttribute()
