@@ -23,7 +23,7 @@ public class Item : IDataEntity
 {
     public Guid Id { get; set; }
     [Column("dbo.item_name"), JsonPropertyName("itemName")] public string Name { get; set; }
-    public int Rank { get; set; }
+    [Column(Order = 1)] public int Rank { get; set; }
     [Editable(false)] public string Secret { get; set; }
     public Item Parent { get; set; }
     [Editable(true)] public Item Child { get; set; }

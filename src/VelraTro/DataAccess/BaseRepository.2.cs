@@ -615,8 +615,9 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
             // 查找 ColumnAttribute，获取自定义列名
             dynamic columnAttr = attributes.FirstOrDefault(x => x.GetType().Name == nameof(ColumnAttribute));
             // Attributes are matched by type name and read through dynamic. Any attribute class
-            // named ColumnAttribute with a Name member is accepted, whatever its namespace.
-            if (columnAttr != null)
+            // named ColumnAttribute with a Name member is accepted, whatever its namespace. One
+            // that leaves Name null, setting only TypeName or Order, falls back to the property.
+            if (columnAttr != null && columnAttr.Name != null)
             {
                 // Outer brackets and spaces are stripped first. Then every "].[" run is collapsed
                 // to "." and each "." is turned back into "].[". This gives one consistent quoted
