@@ -854,14 +854,12 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
 
     public virtual Task<IEnumerable<T>> GetListAsync(int size, string conditions, IDictionary<string, OrderType> sort, object parameters = null, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetListAsync(size, conditions, parameters, _sort, cancellationToken);
+        return GetListAsync(size, conditions, parameters, GetSort<T>(sort), cancellationToken);
     }
 
     public virtual Task<IEnumerable<TResult>> GetListAsync<TResult>(int size, string conditions, IDictionary<string, OrderType> sort, object parameters = null, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetListAsync<TResult>(size, conditions, parameters, _sort, cancellationToken);
+        return GetListAsync<TResult>(size, conditions, parameters, GetSort<T>(sort), cancellationToken);
     }
 
     public virtual Task<IEnumerable<T>> GetListAsync(int size, object whereConditions, string orderBy, CancellationToken cancellationToken = default)
@@ -886,14 +884,12 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
     /// </summary>
     public virtual Task<IEnumerable<T>> GetListAsync(int size, object whereConditions, IDictionary<string, OrderType> sort = null, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetListAsync(size, whereConditions, _sort, cancellationToken);
+        return GetListAsync(size, whereConditions, GetSort<T>(sort), cancellationToken);
     }
 
     public virtual Task<IEnumerable<TResult>> GetListAsync<TResult>(int size, object whereConditions, IDictionary<string, OrderType> sort = null, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetListAsync<TResult>(size, whereConditions, _sort, cancellationToken);
+        return GetListAsync<TResult>(size, whereConditions, GetSort<T>(sort), cancellationToken);
     }
 
     public virtual Task<IEnumerable<T>> GetListAsync(Expression<Func<T, bool>> predicate, string orderby = "", CancellationToken cancellationToken = default)
@@ -1001,14 +997,12 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
 
     public virtual Task<PagedList<T>> GetPagedAsync(int pageIndex, int pageSize, string conditions, IDictionary<string, OrderType> sort, object paramters = null, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetPagedAsync(pageIndex, pageSize, conditions, _sort, paramters, cancellationToken);
+        return GetPagedAsync(pageIndex, pageSize, conditions, GetSort<T>(sort), paramters, cancellationToken);
     }
 
     public virtual Task<PagedList<TResult>> GetPagedAsync<TResult>(int pageIndex, int pageSize, string conditions, IDictionary<string, OrderType> sort, object paramters = null, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetPagedAsync<TResult>(pageIndex, pageSize, conditions, _sort, paramters, cancellationToken);
+        return GetPagedAsync<TResult>(pageIndex, pageSize, conditions, GetSort<T>(sort), paramters, cancellationToken);
     }
 
     public virtual Task<PagedList<T>> GetPagedAsync(int pageIndex, int pageSize, object whereConditions, string orderby, CancellationToken cancellationToken = default)
@@ -1030,14 +1024,12 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
 
     public virtual Task<PagedList<T>> GetPagedAsync(int pageIndex, int pageSize, object whereConditions, IDictionary<string, OrderType> sort, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetPagedAsync(pageIndex, pageSize, whereConditions, _sort, cancellationToken);
+        return GetPagedAsync(pageIndex, pageSize, whereConditions, GetSort<T>(sort), cancellationToken);
     }
 
     public virtual Task<PagedList<TResult>> GetPagedAsync<TResult>(int pageIndex, int pageSize, object whereConditions, IDictionary<string, OrderType> sort, CancellationToken cancellationToken = default)
     {
-        var _sort = GetSort<T>(sort);
-        return GetPagedAsync<TResult>(pageIndex, pageSize, whereConditions, _sort, cancellationToken);
+        return GetPagedAsync<TResult>(pageIndex, pageSize, whereConditions, GetSort<T>(sort), cancellationToken);
     }
 
     public virtual Task<PagedList<T>> GetPagedAsync(int pageIndex, int pageSize, Expression<Func<T, bool>> predicate, string orderby, CancellationToken cancellationToken = default)
