@@ -346,9 +346,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
     {
         try
         {
-            // The key is boxed so that the object overload of the helper is picked, not the entity
-            // overload.
-            return DB.Delete<T>((object)id);
+            return DB.Delete<T>(id);
         }
         catch (Exception ex)
         {
@@ -384,9 +382,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
     {
         try
         {
-            // The key is boxed so that the key-based soft delete is picked, not the entity-based
-            // one.
-            return DB.LogicDelete<T>((object)id, userId);
+            return DB.LogicDelete<T>(id, userId);
         }
         catch (Exception ex)
         {
@@ -1094,8 +1090,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
     {
         try
         {
-            // The key is boxed to reach the key-based delete overload.
-            return DB.DeleteAsync<T>((object)id, cancellationToken);
+            return DB.DeleteAsync<T>(id, cancellationToken);
         }
         catch(Exception ex)
         {
