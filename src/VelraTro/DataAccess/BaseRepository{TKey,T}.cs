@@ -700,7 +700,7 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
     /// returns false when no such attribute exists. Here inherit is false, while the filter in
     /// GetColumns passes true.
     /// </summary>
-    private bool IsEditable(System.Reflection.PropertyInfo pi)
+    private bool IsEditable(PropertyInfo pi)
     {
         // 获取属性的所有特性
         object[] attributes = pi.GetCustomAttributes(false);

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Builder;
 using System.Configuration;
+using VelraTro.Model;
 
 namespace VelraTro.DataAccess;
 
@@ -24,7 +25,7 @@ public class DataAccessContext : IDataAccessContext
         Factory = factory ?? throw new ArgumentNullException(nameof(factory));
         CurrentConnectionStringSettings = new List<ConnectionStringSettings>();
         Exception = default;
-        Access = VelraTro.Model.DatabaseAccess.Auto;
+        Access = DatabaseAccess.Auto;
         // A single-slot semaphore, so at most one holder of DbLock works with DB at a time.
         _dbLock = new SemaphoreSlim(1, 1);
     }
@@ -47,7 +48,7 @@ public class DataAccessContext : IDataAccessContext
     /// <summary>
     /// 数据库访问类型
     /// </summary>
-    public VelraTro.Model.DatabaseAccess Access { get; set; }
+    public DatabaseAccess Access { get; set; }
 
     /// <summary>
     /// DBHelper
@@ -75,7 +76,7 @@ public class DataAccessContext : IDataAccessContext
     /// <summary>
     /// 当前请求数据库链接字符串
     /// </summary>
-    public ICollection<System.Configuration.ConnectionStringSettings> CurrentConnectionStringSettings { get; set; }
+    public ICollection<ConnectionStringSettings> CurrentConnectionStringSettings { get; set; }
 
     /// <summary>
     /// 释放资源

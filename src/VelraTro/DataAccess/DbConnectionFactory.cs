@@ -1,6 +1,7 @@
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using System.Configuration;
+using VelraTro.Model;
 
 namespace VelraTro.DataAccess;
 
@@ -60,7 +61,7 @@ public class DbConnectionFactory : IDbConnectionFactory
     /// <returns></returns>
     public ConnectionStringSettings GetConnection(string providerName)
     {
-        return GetDefaultConnection(providerName, VelraTro.Model.DatabaseAccess.Write);
+        return GetDefaultConnection(providerName, DatabaseAccess.Write);
     }
 
     /// <summary>
@@ -69,17 +70,17 @@ public class DbConnectionFactory : IDbConnectionFactory
     /// <param name="providerName">数据库类型</param>
     /// <param name="access">读写类型</param>
     /// <returns></returns>
-    public ConnectionStringSettings GetConnection(string providerName, VelraTro.Model.DatabaseAccess access)
+    public ConnectionStringSettings GetConnection(string providerName, DatabaseAccess access)
     {
         // 检查数据访问类型
-        if (access == VelraTro.Model.DatabaseAccess.Auto)
+        if (access == DatabaseAccess.Auto)
         {
             // Auto is handled as Write, so a caller that does not choose gets the write database.
-            access = VelraTro.Model.DatabaseAccess.Write;
+            access = DatabaseAccess.Write;
         }
 
         // 默认写入
-        if (access == VelraTro.Model.DatabaseAccess.Write)
+        if (access == DatabaseAccess.Write)
         {
             return GetDefaultConnection(providerName, access);
         }
@@ -113,21 +114,21 @@ public class DbConnectionFactory : IDbConnectionFactory
     /// <param name="providerName">数据库类型</param>
     /// <param name="access">读写类型</param>
     /// <returns></returns>
-    private ConnectionStringSettings GetDefaultConnection(string providerName, VelraTro.Model.DatabaseAccess access)
+    private ConnectionStringSettings GetDefaultConnection(string providerName, DatabaseAccess access)
     {
         // 检查数据访问类型
-        if (access == VelraTro.Model.DatabaseAccess.Auto)
+        if (access == DatabaseAccess.Auto)
         {
             // Auto becomes Write here too, so the error message says write for both.
-            access = VelraTro.Model.DatabaseAccess.Write;
+            access = DatabaseAccess.Write;
         }
 
         // Only Auto or Write entries count, whatever access was asked for; the first match in
         // configured order wins and provider names compare without case.
-        var result = _options?.ConnectionSettings?.FirstOrDefault(cs => cs != null && !String.IsNullOrWhiteSpace(cs.ConnectionString) && cs.ProviderName.Equals(providerName, StringComparison.OrdinalIgnoreCase) && (cs.Access == VelraTro.Model.DatabaseAccess.Auto || cs.Access == VelraTro.Model.DatabaseAccess.Write));
+        var result = _options?.ConnectionSettings?.FirstOrDefault(cs => cs != null && !String.IsNullOrWhiteSpace(cs.ConnectionString) && cs.ProviderName.Equals(providerName, StringComparison.OrdinalIgnoreCase) && (cs.Access == DatabaseAccess.Auto || cs.Access == DatabaseAccess.Write));
         if (result == null || String.IsNullOrWhiteSpace(result.ConnectionString))
         {
-            throw new ConnectionException(String.Format("未设置 {0} 的{1}连接字符串", providerName, access == VelraTro.Model.DatabaseAccess.Write ? "写" : "读"));
+            throw new ConnectionException(String.Format("未设置 {0} 的{1}连接字符串", providerName, access == DatabaseAccess.Write ? "写" : "读"));
         }
 
         // A new ConnectionStringSettings is built on each call, so callers never share one
