@@ -24,7 +24,7 @@ namespace VelraTro.DataAccess
             }
             else
             {
-                DB = factory.Invoke(db!.Type);
+                DB = factory.Invoke(db.Type);
             }
         }
 

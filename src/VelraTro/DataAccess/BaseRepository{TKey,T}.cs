@@ -38,10 +38,10 @@ public abstract class BaseRepository<TKey, T> : IBaseRepository<TKey, T> where T
         // entity type. Passing true also finds an attribute declared on a base repository class.
         var dbTypeAttr = GetType().GetCustomAttribute<DatabaseAttribute>(true);
 
-        //2. 如果仓储类没有，尝试从实体类获取
+        // 如果仓储类没有，尝试从实体类获取
         dbTypeAttr ??= typeof(T).GetCustomAttribute<DatabaseAttribute>(true);
 
-        //3. 调用工厂创建 IDBHelper
+        // 调用工厂创建 IDBHelper
         DB = dbTypeAttr == null ? factory(null) : factory(dbTypeAttr.Type);
     }
 
